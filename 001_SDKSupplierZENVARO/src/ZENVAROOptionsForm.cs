@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Melnotro.DXP.Client.Preferences.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
+using DXP = Melnotro.DXP.Common.Collections;
 
 namespace SDKSupplier.ZENVARO
 {

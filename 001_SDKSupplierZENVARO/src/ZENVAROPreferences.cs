@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
+using DXP = Melnotro.DXP.Common.Collections;
 
 namespace SDKSupplier.ZENVARO
 {
@@ -27,6 +28,7 @@ namespace SDKSupplier.ZENVARO
         /// </summary>
         public const string DefaultApiKey = "YOUR_APP_KEY";
         private const string SettingFile = "ZENVARO.jsn";
+        private const string PreferencesFileName = "ZENVARO.ini";
 
         private readonly DXP.IClient client;
         private string apiKey;
@@ -181,7 +183,8 @@ namespace SDKSupplier.ZENVARO
         }
 
         public override void Load(string path = null)
-        {          
+        {
+            base.Load(path ?? this.PreferencesFile ?? Path.Combine(Path.GetDirectoryName(this.ZENVAROSettingFile), PreferencesFileName));
         }
 
         public override void LoadFromString(string data)
@@ -201,6 +204,9 @@ namespace SDKSupplier.ZENVARO
 
         public override void Save()
         {
+            var name = this.GetSupplierName();
+            File.WriteAllText(this.PreferencesFile, string.Format("[{0}]\r\n{1}={2}\r\n{3}={4}\r\n{5}={6}\r\n{7}={8}\r\n",
+                name, ApiKeyName, this.ApiKey, CountryKeyName, this.Country, LanguageKeyName, this.Language, CurrencyKeyName, this.Currency));
         }
 
         public override string GetSupplierName()

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using SCH;
+using Melnotro.DXP.Client.DataCollection.SupplierSource;
 using SDKSupplier.ZENVARO.TMEAPI.Classes;
 
 namespace SDKSupplier.ZENVARO

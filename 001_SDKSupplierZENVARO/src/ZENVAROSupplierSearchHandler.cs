@@ -101,11 +101,11 @@ namespace SDKSupplier.ZENVARO
         int actRecordCount = argStartRecord < SupplierResultCount ? argStartRecord : argStartRecord % SupplierResultCount;
         List<ProductList> searchResList = new List<ProductList>();
         int wrsRecordCount = response.Data.ProductList.Count;
-        // The upper bound is capped at the number of items actually returned so the loop never
-        // indexes past the end of the list.
-        argRecordCount = argRecordCount > wrsRecordCount ? wrsRecordCount : argRecordCount;
-        // The loop runs from the in-page offset up to argRecordCount, so argRecordCount acts here
-        // as an end index within the page; if the offset is not below it, nothing is copied.
+        // argRecordCount becomes the end index within the page: the offset plus the count asked for,
+        // capped at the number of items actually returned so the loop never indexes past the end.
+        argRecordCount = Math.Min(actRecordCount + argRecordCount, wrsRecordCount);
+        // The loop copies from the in-page offset up to that end index; if the offset is not below
+        // it (a short page), nothing is copied.
         for (int i = actRecordCount; i < argRecordCount; i++)
         {
           searchResList.Add(response.Data.ProductList[i]);

@@ -13,7 +13,7 @@ namespace SDKSupplier.ZENVARO.TMEAPI
     public class ZENVAROApi
     {
         #region Constants
-        public const string ZenvaroApiUrlMask = "https://api.zenvaro.eu/{0}/{1}.json";
+        public static readonly string ZenvaroApiUrlMask = Environment.GetEnvironmentVariable("ZENVARO_API_URL_MASK") ?? "https://api.zenvaro.eu/{0}/{1}.json";
         public const string Delimiter = "&";
         public const string ApiKey = "YOUR_API_KEY";
         public const string ApplicationSecret = "YOUR_APPLICATION_SECRET";
