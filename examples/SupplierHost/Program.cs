@@ -113,7 +113,7 @@ namespace SupplierHost
         {
             var page = new ZENVAROOptionsForm(new ZENVAROPreferences(client), client) { Dock = DockStyle.Fill };
             page.SetReadOnly(readOnly);
-            using (var dialog = new Form { Text = page.Caption, ClientSize = new System.Drawing.Size(400, 273), StartPosition = FormStartPosition.CenterScreen })
+            using (var dialog = new Form { Text = page.Caption, ClientSize = new System.Drawing.Size(460, 273), StartPosition = FormStartPosition.CenterScreen })
             {
                 var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
                 var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };

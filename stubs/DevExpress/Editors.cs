@@ -199,7 +199,7 @@ namespace DevExpress.XtraEditors
             foreach (var editorButton in this.properties.Buttons)
             {
                 var pressed = new ButtonPressedEventArgs(editorButton);
-                var button = new Button { Text = "...", Dock = DockStyle.Right, Width = 24 };
+                var button = new Button { Text = "...", Dock = DockStyle.Right, Width = 24, Padding = Padding.Empty, Font = new Font(FontFamily.GenericSansSerif, 6f) };
                 button.Click += (sender, e) =>
                 {
                     if (this.ButtonClick != null)
