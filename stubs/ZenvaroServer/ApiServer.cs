@@ -72,6 +72,10 @@ namespace ZenvaroServer
                     catch (HttpListenerException)
                     {
                     }
+                    catch (ObjectDisposedException)
+                    {
+                        return;
+                    }
                 }
             }) { IsBackground = true }.Start();
         }
