@@ -13,8 +13,6 @@ namespace SDKSupplier.SupplierPreferences
 
         public string Caption { get; set; }
 
-        public bool ReadOnly { get; private set; }
-
         /// <summary>
         /// Created by the page on first use.
         /// </summary>
@@ -41,7 +39,6 @@ namespace SDKSupplier.SupplierPreferences
 
         public void SetReadOnly(bool argReadOnly)
         {
-            this.ReadOnly = argReadOnly;
             this.SetReadOnlyImpl(argReadOnly);
         }
 
