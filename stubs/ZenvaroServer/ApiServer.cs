@@ -51,11 +51,23 @@ namespace ZenvaroServer
         private readonly HashSet<string> nonces = new HashSet<string>();
         private readonly RandomNumberGenerator random = RandomNumberGenerator.Create();
 
+        /// <summary>The methods served, by path.</summary>
+        private readonly Dictionary<string, Func<Dictionary<string, string>, object>> handlers;
+
         public ApiServer(int port, string catalogFile, string secret)
         {
             this.catalog = JsonConvert.DeserializeObject<List<CatalogProduct>>(File.ReadAllText(catalogFile));
             this.secret = secret;
             this.listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+            this.handlers = new Dictionary<string, Func<Dictionary<string, string>, object>>
+            {
+                { "Products/Search.json", this.Search },
+                { "Products/GetProducts.json", p => new { ProductList = this.FindSymbols(p).Select(Product), Language = Language(p) } },
+                { "Products/GetParameters.json", this.GetParameters },
+                { "Products/GetPricesAndStocks.json", this.GetPricesAndStocks },
+                { "Auth/GetNonce.json", p => new { Nonce = this.NewRandom(this.nonces) } },
+                { "Auth/Init.json", this.Init },
+            };
         }
 
         public void Start()
@@ -111,16 +123,7 @@ namespace ZenvaroServer
         {
             var method = url.AbsolutePath.Trim('/');
             Func<Dictionary<string, string>, object> handler;
-            var handlers = new Dictionary<string, Func<Dictionary<string, string>, object>>
-            {
-                { "Products/Search.json", this.Search },
-                { "Products/GetProducts.json", p => new { ProductList = this.FindSymbols(p).Select(Product), Language = Language(p) } },
-                { "Products/GetParameters.json", this.GetParameters },
-                { "Products/GetPricesAndStocks.json", this.GetPricesAndStocks },
-                { "Auth/GetNonce.json", p => new { Nonce = this.NewRandom(this.nonces) } },
-                { "Auth/Init.json", this.Init },
-            };
-            if (!handlers.TryGetValue(method, out handler))
+            if (!this.handlers.TryGetValue(method, out handler))
             {
                 throw new ApiException(404, "Unknown method " + method);
             }
