@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using SDKSupplier.ZENVARO;
 using Xunit;
@@ -28,8 +32,8 @@ namespace Backend.Tests
         public void LoadFromStringTakesTheSupplierSectionOrLeavesTheDefaults()
         {
             var preferences = new ZENVAROPreferences(null);
-            preferences.LoadFromString("[Other]\r\nApiKey=WRONG\r\n[zenvaro]\r\n Currency = EUR \r\nApiKey=KEY-2\r\nCountry=DE\r\n");
-            Assert.Equal(new[] { "KEY-2", "DE", "EUR" }, new[] { preferences.ApiKey, preferences.Country, preferences.Currency });
+            preferences.LoadFromString("[Other]\r\nApiKey=WRONG\r\n[zenvaro]\r\n Currency = EUR \r\nApiKey=KEY-2\r\nLanguage=FR\r\nCountry=DE\r\n");
+            Assert.Equal(new[] { "KEY-2", "DE", "EUR", "FR" }, new[] { preferences.ApiKey, preferences.Country, preferences.Currency, preferences.Language });
 
             preferences.LoadFromString("[Other]\r\nApiKey=WRONG\r\nCountry=DE\r\n");
             Assert.Equal(new[] { string.Empty, "US", "USD" }, new[] { preferences.ApiKey, preferences.Country, preferences.Currency });
@@ -39,7 +43,7 @@ namespace Backend.Tests
         public void PageShowsTheStoredChoiceAndSavesANewOne()
         {
             var file = Path.GetTempFileName();
-            File.WriteAllText(file, "[ZENVARO]\r\nApiKey=KEY-3\r\nCountry=PL\r\nCurrency=EUR\r\n");
+            File.WriteAllText(file, "[ZENVARO]\r\nApiKey=YOUR_APP_KEY\r\nCountry=PL\r\nCurrency=EUR\r\n");
             var preferences = new ZENVAROPreferences(null);
             preferences.Load(file);
             using (var page = new ZENVAROOptionsForm(preferences, null))
@@ -51,14 +55,21 @@ namespace Backend.Tests
                 Assert.Equal(new object[] { "PLN", "EUR" }, currency.Properties.Items);
                 Assert.Equal("EUR", currency.SelectedItem);
                 Assert.False(page.Modified);
+                var apiKey = page.Controls["buttonEditApiKey"];
+                apiKey.Text = "KEY-3";
+                Assert.True(page.Modified);
+                apiKey.Text = ZENVAROPreferences.DefaultApiKey;
+                Assert.False(page.Modified);
 
                 country.SelectedIndex = country.Properties.Items.FindIndex(x => x.ToString() == "GB");
                 Assert.Equal(new object[] { "GBP", "EUR" }, currency.Properties.Items);
                 currency.SelectedIndex = 0;
                 Assert.True(page.Modified);
+                apiKey.Text = "KEY-3";
                 page.GetStateControls();
             }
 
+            Assert.Contains("ApiKey=KEY-3", File.ReadAllLines(file));
             Assert.Contains("Country=GB", File.ReadAllLines(file));
             Assert.Contains("Currency=GBP", File.ReadAllLines(file));
         }
@@ -73,6 +84,25 @@ namespace Backend.Tests
                 page.SetReadOnly(true);
                 Assert.All(new[] { "buttonEditApiKey", "comboBoxCountry", "comboBoxCurrency" }, x => Assert.False(page.Controls[x].Enabled));
             }
+        }
+
+        [Fact]
+        public void GetTokenLinkShowsAnUnreachableServiceInAMessageBox()
+        {
+            // No server listens on the tests' address outside SupplierSearchTests.
+            Environment.SetEnvironmentVariable("ZENVARO_API_URL_MASK", ApiServerFixture.UrlMask);
+            var preferences = new ZENVAROPreferences(null);
+            preferences.Load(Path.GetTempFileName());
+            var shown = new List<string>();
+            using (var page = new ZENVAROOptionsForm(preferences, null))
+            using (var timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(x => { shown.Add(x.Text); x.Close(); });
+                timer.Start();
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page.Controls["hyperlinkLabelControlGetToken"], new object[] { EventArgs.Empty });
+            }
+
+            Assert.Equal(new[] { "ZENVARO" }, shown);
         }
     }
 }

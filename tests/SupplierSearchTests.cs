@@ -14,12 +14,13 @@ namespace Backend.Tests
     /// <summary>Starts the API stand-in on 127.0.0.1 and points the plug-in at it.</summary>
     public sealed class ApiServerFixture : IDisposable
     {
+        public const string UrlMask = "http://127.0.0.1:18642/{0}/{1}.json";
         private const int Port = 18642;
         private readonly ApiServer server;
 
         public ApiServerFixture()
         {
-            Environment.SetEnvironmentVariable("ZENVARO_API_URL_MASK", "http://127.0.0.1:" + Port + "/{0}/{1}.json");
+            Environment.SetEnvironmentVariable("ZENVARO_API_URL_MASK", UrlMask);
             this.server = new ApiServer(Port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalog.json"), ZENVAROApi.ApplicationSecret);
             this.server.Start();
         }

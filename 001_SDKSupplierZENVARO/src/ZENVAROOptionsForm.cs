@@ -112,7 +112,7 @@ namespace SDKSupplier.ZENVARO
             }
 
             return country != null
-                   && (!(this.preferences.ApiKey.Equals(ZENVAROPreferences.DefaultApiKey)
+                   && (!(this.buttonEditApiKey.Text.Equals(ZENVAROPreferences.DefaultApiKey)
                          || this.preferences.ApiKey.Equals(this.buttonEditApiKey.Text))
                        || !this.preferences.Country.Equals(country.CountryId)
                        || (!string.IsNullOrEmpty(currency) && !currency.Equals(this.preferences.Currency)));
@@ -217,11 +217,18 @@ namespace SDKSupplier.ZENVARO
 
         private void HyperlinkLabelControlGetTokenClick(object sender, EventArgs e)
         {
-            var zenvaroApi = new TMEAPI.ZENVAROApi();
-            // Each click replaces the nonce, so the token entered must come from the most recently
-            // opened page.
-            this.nonce = zenvaroApi.GetNonce(ZENVAROPreferences.DefaultApiKey).Data.Nonce;
-            this.OpenLink(string.Format("https://www.supplier.example/en/Profile/Applications/new?nonce={0}", this.nonce));
+            try
+            {
+                var zenvaroApi = new TMEAPI.ZENVAROApi();
+                // Each click replaces the nonce, so the token entered must come from the most recently
+                // opened page.
+                this.nonce = zenvaroApi.GetNonce(ZENVAROPreferences.DefaultApiKey).Data.Nonce;
+                this.OpenLink(string.Format("https://www.supplier.example/en/Profile/Applications/new?nonce={0}", this.nonce));
+            }
+            catch (Exception argEx)
+            {
+                XtraMessageBox.Show(argEx.Message, "ZENVARO", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private System.ComponentModel.IContainer components;

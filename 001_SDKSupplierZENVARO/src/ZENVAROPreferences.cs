@@ -193,11 +193,10 @@ namespace SDKSupplier.ZENVARO
             lock (LockObj)
             {
                 this.ApiKey = this.GetPropertyFromIni(data, this.GetSupplierName(), ApiKeyName, string.Empty);
-                // Order matters: Language is set before Country. A Country that differs from the
-                // current value then clears Language again, so the stored language survives only
-                // if the country is unchanged.
-                this.Language = this.GetPropertyFromIni(data, this.GetSupplierName(), LanguageKeyName, DefaultLanguage);
+                // Order matters: Country is set before Language, because a Country that differs
+                // from the current value clears Language; the stored language then replaces it.
                 this.Country = this.GetPropertyFromIni(data, this.GetSupplierName(), CountryKeyName, DefaultCountry);
+                this.Language = this.GetPropertyFromIni(data, this.GetSupplierName(), LanguageKeyName, DefaultLanguage);
                 this.Currency = this.GetPropertyFromIni(data, this.GetSupplierName(), CurrencyKeyName, DefaultCurrency);
             }
         }

@@ -100,20 +100,22 @@ namespace SDKSupplier.ZENVARO.TMEAPI
 
             // GetResponse throws on most non-success statuses before the check below runs, so that
             // check only sees responses that got this far.
-            HttpWebResponse response = (HttpWebResponse) request.GetResponse();
-            Stream responseStream = response.GetResponseStream();
-            string result = string.Empty;
-            if (responseStream != null)
+            using (HttpWebResponse response = (HttpWebResponse) request.GetResponse())
             {
-                result = new StreamReader(responseStream).ReadToEnd();
+                Stream responseStream = response.GetResponseStream();
+                string result = string.Empty;
+                if (responseStream != null)
+                {
+                    result = new StreamReader(responseStream).ReadToEnd();
+                }
+                // A 400 response is returned like a 200 so the caller can deserialize the error body;
+                // any other status raises a WebException holding the description and the body.
+                if (response.StatusCode != HttpStatusCode.OK && response.StatusCode != HttpStatusCode.BadRequest)
+                {
+                    throw new WebException(string.Format("{0}\r\n{1}", response.StatusDescription, result), WebExceptionStatus.ProtocolError);
+                }
+                return result;
             }
-            // A 400 response is returned like a 200 so the caller can deserialize the error body;
-            // any other status raises a WebException holding the description and the body.
-            if (response.StatusCode != HttpStatusCode.OK && response.StatusCode != HttpStatusCode.BadRequest)
-            {
-                throw new WebException(string.Format("{0}\r\n{1}", response.StatusDescription, result), WebExceptionStatus.ProtocolError);
-            }
-            return result;
         }
 
         public NonceResult GetNonce(string apiKey)
