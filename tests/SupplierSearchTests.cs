@@ -112,7 +112,7 @@ namespace Backend.Tests
             Assert.Equal(new[] { SearchReportKind.Result, SearchReportKind.Completed }, this.Kinds());
 
             Assert.Null(this.handler.SearchBySupplierPartNumber("NO-SUCH-PART", null, 1));
-            Assert.Single(this.Reported<ISupplierSourceRelationship>(SearchReportKind.Result));
+            Assert.Equal(new[] { SearchReportKind.Result, SearchReportKind.Completed, SearchReportKind.Completed }, this.Kinds());
         }
 
         [Fact]

@@ -43,7 +43,10 @@ namespace SDKSupplier.ZENVARO
         List<string> symbolsList = new List<string>() { argSupplierPartNumber } ;
         ProductsResult response = api.GetProducts(preferences.ApiKey, preferences.Country, preferences.Language, symbolsList);
         List<ZENVAROSourceRelationship> srcRel = RequestResultToItemsList(response.Data.ProductList);
-        LoadFullItemsInfo(srcRel);
+        if (srcRel.Count > 0)
+        {
+          LoadFullItemsInfo(srcRel);
+        }
         foreach (ZENVAROSourceRelationship item in srcRel)
         {
           base.ReportSearchResult(item, argHandle);
