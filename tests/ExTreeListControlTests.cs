@@ -74,7 +74,7 @@ namespace Backend.Tests
             }
         }
 
-        private static void Invoke(Control control, string method, EventArgs e)
+        internal static void Invoke(Control control, string method, EventArgs e)
         {
             control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using SDKSupplier.ZENVARO;
@@ -99,7 +98,7 @@ namespace Backend.Tests
             {
                 timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(x => { shown.Add(x.Text); x.Close(); });
                 timer.Start();
-                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page.Controls["hyperlinkLabelControlGetToken"], new object[] { EventArgs.Empty });
+                ExTreeListControlTests.Invoke(page.Controls["hyperlinkLabelControlGetToken"], "OnClick", EventArgs.Empty);
             }
 
             Assert.Equal(new[] { "ZENVARO" }, shown);
