@@ -76,7 +76,7 @@ namespace SDKSupplier.ZENVARO
       try
       {
         //Start stopwatch
-        uint totalTicks = (uint)Environment.TickCount;
+        uint startTicks = (uint)Environment.TickCount;
 
         //API
         ZENVAROApi api = new ZENVAROApi();
@@ -101,21 +101,21 @@ namespace SDKSupplier.ZENVARO
         }
 
         //ZENVARO api returns SupplierResultCount items on the page but user may request less items. In this case we need to drop results.
-        int actRecordCount = argStartRecord < SupplierResultCount ? argStartRecord : argStartRecord % SupplierResultCount;
+        int pageOffset = argStartRecord < SupplierResultCount ? argStartRecord : argStartRecord % SupplierResultCount;
         List<ProductList> searchResList = new List<ProductList>();
-        int wrsRecordCount = response.Data.ProductList.Count;
+        int pageRecordCount = response.Data.ProductList.Count;
         // argRecordCount becomes the end index within the page: the offset plus the count asked for,
         // capped at the number of items actually returned so the loop never indexes past the end.
-        argRecordCount = Math.Min(actRecordCount + argRecordCount, wrsRecordCount);
+        argRecordCount = Math.Min(pageOffset + argRecordCount, pageRecordCount);
         // The loop copies from the in-page offset up to that end index; if the offset is not below
         // it (a short page), nothing is copied.
-        for (int i = actRecordCount; i < argRecordCount; i++)
+        for (int i = pageOffset; i < argRecordCount; i++)
         {
           searchResList.Add(response.Data.ProductList[i]);
         }
 
         //Actual results count
-        int resultCount = argRecordCount - actRecordCount;
+        int resultCount = argRecordCount - pageOffset;
         // The count is clamped at zero because the offset can exceed the capped end index.
         resultCount = resultCount < 0 ? 0 : resultCount;
 
@@ -134,7 +134,7 @@ namespace SDKSupplier.ZENVARO
         searchResult.SetSearchStatistics(stats);
         // Statistics are reported before results, using the tick count captured at the start of
         // the search.
-        base.ReportSearchStatistics(stats, totalTicks, argHandle);
+        base.ReportSearchStatistics(stats, startTicks, argHandle);
 
         //Report search results
         if (srcRelList.Count > 0)
