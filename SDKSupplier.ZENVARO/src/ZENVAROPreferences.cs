@@ -14,7 +14,7 @@ namespace SDKSupplier.ZENVARO
     /// </summary>
     public class ZENVAROPreferences : SupplierPreferences.SupplierPreferences
     {
-        public const string SupplierNumberDevider = " - ";
+        public const string SupplierNumberDivider = " - ";
         public const string DefaultCountry = "US";
         public const string DefaultCurrency = "USD";
         public const string DefaultLanguage = "EN";

@@ -12,14 +12,14 @@ namespace SDKSupplier.ZENVARO.TMEAPI
         public ApiMethod(string method, string category)
         {
             this.Method = method;
-            this.Categoty = category;
+            this.Category = category;
         }
 
         #region Properties
 
         public string Method { get; set; }
 
-        public string Categoty { get; set; }
+        public string Category { get; set; }
 
         #endregion //Properties
     }

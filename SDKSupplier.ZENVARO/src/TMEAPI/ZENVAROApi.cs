@@ -22,21 +22,21 @@ namespace SDKSupplier.ZENVARO.TMEAPI
         #region Static Fields
         public static readonly List<ApiMethod> ApiMethods = new List<ApiMethod>
                                                                  {
-                                                                     new ApiMethod {Method = "Search", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetCategories", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetPrices", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetParameters", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetPricesAndStocks", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetProducts", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetProductsFiles", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetStocks", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetSymbols", Categoty = "Products"},
-                                                                     new ApiMethod {Method = "GetCountries", Categoty = "Utils"},
-                                                                     new ApiMethod {Method = "GetLanguages", Categoty = "Utils"},
-                                                                     new ApiMethod {Method = "Ping", Categoty = "Utils"},
-                                                                     new ApiMethod {Method = "Login", Categoty = "Auth"},
-                                                                     new ApiMethod {Method = "Init", Categoty = "Auth"},
-                                                                     new ApiMethod {Method = "GetNonce", Categoty = "Auth"},
+                                                                     new ApiMethod {Method = "Search", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetCategories", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetPrices", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetParameters", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetPricesAndStocks", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetProducts", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetProductsFiles", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetStocks", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetSymbols", Category = "Products"},
+                                                                     new ApiMethod {Method = "GetCountries", Category = "Utils"},
+                                                                     new ApiMethod {Method = "GetLanguages", Category = "Utils"},
+                                                                     new ApiMethod {Method = "Ping", Category = "Utils"},
+                                                                     new ApiMethod {Method = "Login", Category = "Auth"},
+                                                                     new ApiMethod {Method = "Init", Category = "Auth"},
+                                                                     new ApiMethod {Method = "GetNonce", Category = "Auth"},
                                                                  };
         #endregion
 
@@ -82,7 +82,7 @@ namespace SDKSupplier.ZENVARO.TMEAPI
             sendParameters.Add(new Parameter("ApiSignature", apiSignature));
 
             #region Send Request
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(string.Format(ZenvaroApiUrlMask, method.Categoty, method.Method));
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(string.Format(ZenvaroApiUrlMask, method.Category, method.Method));
             request.Method = "POST";
             request.UserAgent = "Melnotro Designer";
             request.ContentType = "application/x-www-form-urlencoded";
@@ -215,14 +215,14 @@ namespace SDKSupplier.ZENVARO.TMEAPI
             StringBuilder sb = new StringBuilder();
             sb.Append("POST");
             sb.Append("&");
-            sb.Append(UriEncode.EncodeQueryString(string.Format(ZenvaroApiUrlMask, method.Categoty, method.Method)));
+            sb.Append(UriEncode.EncodeQueryString(string.Format(ZenvaroApiUrlMask, method.Category, method.Method)));
             sb.Append("&");
             // The parameter string is encoded a second time for signing, so the "&" and "="
             // separators between parameters become part of the signed text.
             string parametersString = UriEncode.EncodeQueryStringWithReplace(GetParameters(parameters));
             sb.Append(parametersString);
-            string parametrsMesage = sb.ToString();
-            return Convert.ToBase64String(HmacSha1Sign(ApplicationSecret, parametrsMesage));
+            string parametersMessage = sb.ToString();
+            return Convert.ToBase64String(HmacSha1Sign(ApplicationSecret, parametersMessage));
         }
 
         /// <summary>
