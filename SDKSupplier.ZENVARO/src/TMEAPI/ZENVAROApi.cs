@@ -214,9 +214,9 @@ namespace SDKSupplier.ZENVARO.TMEAPI
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("POST");
-            sb.Append("&");
+            sb.Append(Delimiter);
             sb.Append(UriEncode.EncodeQueryString(string.Format(ZenvaroApiUrlMask, method.Category, method.Method)));
-            sb.Append("&");
+            sb.Append(Delimiter);
             // The parameter string is encoded a second time for signing, so the "&" and "="
             // separators between parameters become part of the signed text.
             string parametersString = UriEncode.EncodeQueryStringWithReplace(GetParameters(parameters));
@@ -237,7 +237,7 @@ namespace SDKSupplier.ZENVARO.TMEAPI
                 sb.Append(parameters[i]);
                 if (i + 1 < parameters.Count)
                 {
-                    sb.Append("&");
+                    sb.Append(Delimiter);
                 }
             }
             return sb.ToString();
@@ -251,11 +251,8 @@ namespace SDKSupplier.ZENVARO.TMEAPI
             if (string.IsNullOrEmpty(message))
                 throw new Exception("Message cannot be empty");
 
-            // ascii encoding converts string into array of bytes
-            ASCIIEncoding encoding = new ASCIIEncoding();
-
             // convert key to byte array
-            byte[] keyBytes = encoding.GetBytes(key);
+            byte[] keyBytes = Encoding.ASCII.GetBytes(key);
             // convert input string to byte array
             byte[] messageBytes = Encoding.ASCII.GetBytes(message);
 
