@@ -67,13 +67,13 @@ namespace SDKSupplier.ZENVARO
                 {
                     // Availability gets exactly one entry per matched product, either "In stock"
                     // with the quantity or "Out of stock" with 0.
-                    QuantityOnHand = Convert.ToInt32(product.Amount);
+                    QuantityOnHand = product.Amount;
                     Availability.Add(QuantityOnHand > 0 ? new KeyValuePair<string, int>("In stock", QuantityOnHand) : new KeyValuePair<string, int>("Out of stock", 0));
                     foreach (PriceList price in product.PriceList)
                     {
                         // Each price break is stored as a minimum quantity paired with its price,
                         // with the price formatted in the invariant culture.
-                        Pricing.Add(new KeyValuePair<int, string>(Convert.ToInt32(price.Amount), price.PriceValue.ToString(CultureInfo.InvariantCulture)));
+                        Pricing.Add(new KeyValuePair<int, string>(price.Amount, price.PriceValue.ToString(CultureInfo.InvariantCulture)));
                     }
                     break;
                 }
